@@ -65,9 +65,8 @@ public class JoystickController : MonoBehaviour, IPointerDownHandler, IPointerUp
 				}
 			}
 
-			// Ignores drags within 25 pixels as a dead zone; this uses the mouse position, not the
-			// chosen touch.
-			bool distanceMatter = Vector3.Distance (Input.mousePosition, this.transform.position) > 25;
+			// Ignores drags within 25 pixels as a dead zone, measured with the chosen pointer.
+			bool distanceMatter = Vector3.Distance (pointerPos, this.transform.position) > 25;
 			if (distanceMatter) {
 				joystick.transform.position = joystickContainer.transform.position + predictionDirection * 50;
 			} else {
