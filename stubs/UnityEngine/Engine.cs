@@ -91,9 +91,10 @@ namespace UnityEngine
 			foreach (MonoBehaviour s in go.components.OfType<MonoBehaviour>().ToList())
 			{
 				MethodInfo m = Find(s, e.functionName);
-				ParameterInfo[] p = m?.GetParameters();
-				if (m != null)
-					m.Invoke(s, BindingFlags.DoNotWrapExceptions, null, p.Length == 0 ? null : new[] { p[0].ParameterType == typeof(string) ? e.stringParameter : (object)e.intParameter }, null);
+				if (m == null)
+					continue;
+				ParameterInfo[] p = m.GetParameters();
+				m.Invoke(s, BindingFlags.DoNotWrapExceptions, null, p.Length == 0 ? null : new[] { p[0].ParameterType == typeof(string) ? e.stringParameter : (object)e.intParameter }, null);
 			}
 		}
 	}
