@@ -268,12 +268,15 @@ public static class Program
 			MasterLevelDisplay d = levels.display;
 			Console.WriteLine("title: " + d.titleText.text + " " + d.titleImage.color);
 			foreach (LevelDisplay slot in d.levelDisplay.Skip(1))
-				Console.WriteLine(slot.gameObject.name + ": level " + slot.levelDisplayTxt.text + (slot.levelButton.interactable ? " open" : " locked")
-					+ (slot.levelCompleteStar.activeSelf ? " star" : "") + (true.Equals(slot.anim.parameters.GetValueOrDefault("play enlarge")) ? " enlarge" : ""));
+				Console.WriteLine(Describe(slot));
 			Console.WriteLine("selected: level " + LevelSelector.selectedLevel?.gameObject.name + ", code " + LevelSelector.selectedLevelCode + ", pack "
 				+ LevelSelector.difficultyName + ", number " + LevelSelector.currentLevel + "; scene asked for: " + SceneManager.requested);
 		}
 	}
+
+	/// <summary>What a level slot shows: its number, open or locked, the star and the enlarge animation.</summary>
+	public static string Describe(LevelDisplay slot) => slot.gameObject.name + ": level " + slot.levelDisplayTxt.text + (slot.levelButton.interactable ? " open" : " locked")
+		+ (slot.levelCompleteStar.activeSelf ? " star" : "") + (true.Equals(slot.anim.parameters.GetValueOrDefault("play enlarge")) ? " enlarge" : "");
 
 	static string Describe(FighterMainController f)
 	{

@@ -1,3 +1,4 @@
+using System.Linq;
 using GooglePlayGames;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -7,12 +8,7 @@ public class LevelTests : SceneTest
 {
 	static MasterLevelDisplay display => Program.levels.display;
 
-	static string Slot(int i)
-	{
-		LevelDisplay d = display.levelDisplay[i];
-		return d.levelDisplayTxt.text + (d.levelButton.interactable ? " open" : " locked") + (d.levelCompleteStar.activeSelf ? " star" : "")
-			+ (true.Equals(d.anim.parameters["play enlarge"]) ? " enlarge" : "");
-	}
+	static string[] Slots() => new[] { 1, 2, 3 }.Select(i => Program.Describe(display.levelDisplay[i])).ToArray();
 
 	[Fact]
 	public void LevelSelectShowsAndSwapsThePacks()
@@ -20,7 +16,7 @@ public class LevelTests : SceneTest
 		Do("save Easy2 2");
 		Do("levels");
 		Assert.Equal(1, PlayerPrefs.GetInt("Easy1"));
-		Assert.Equal(new[] { "1 open enlarge", "2 open star", "3 locked" }, new[] { Slot(1), Slot(2), Slot(3) });
+		Assert.Equal(new[] { "slot 1: level 1 open enlarge", "slot 2: level 2 open star", "slot 3: level 3 locked" }, Slots());
 		Assert.Equal("Easy", display.titleText.text);
 		Assert.Equal(0.8f, display.titleImage.color.g);
 
@@ -31,7 +27,7 @@ public class LevelTests : SceneTest
 		Do("wait 0.1");
 		Assert.Equal("Hard", display.titleText.text);
 		Assert.Equal(0.9f, display.titleImage.color.r);
-		Assert.Equal(new[] { "4 locked", "5 locked", "6 locked" }, new[] { Slot(1), Slot(2), Slot(3) });
+		Assert.Equal(new[] { "slot 1: level 4 locked", "slot 2: level 5 locked", "slot 3: level 6 locked" }, Slots());
 		Do("wait 0.2");
 		Do("next");
 		Do("wait 0.5");
