@@ -254,6 +254,7 @@ public class FighterMainController : MonoBehaviour {
 
 				body.AddForce (force, ForceMode2D.Impulse);
 				// Stun lasts one tenth of the accumulated pain, e.g. pain 12 gives 1.2s.
+				CancelInvoke ("RelievePain");
 				Invoke ("RelievePain", stats.painIndex / 10f);
 
 				Invoke ("RemoveDamageID", 1f);

@@ -17,13 +17,15 @@ public class GPlayManager : MonoBehaviour
         PlayGamesPlatform.Activate();
     }
 
-    public void LogIn()
+    public void LogIn(System.Action onLoggedIn = null)
     {
         Social.localUser.Authenticate(success => 
         {
             if (success)
             {
                 Debug.Log("Login Sucess");
+                if (onLoggedIn != null)
+                    onLoggedIn();
             }
             else
             {

@@ -7,7 +7,7 @@ public class LeaderboardManager : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		// Login is retried every 0.1s until it succeeds, then the star total is submitted.
+		// Login is asked for once, 0.1s after start; once it succeeds, the star total is submitted.
 		Invoke ("CheckLogIn", 0.1f);
 	}
 
@@ -25,9 +25,8 @@ public class LeaderboardManager : MonoBehaviour {
 		if(gPlayManager.IsLoggedIn()){
 			SubmitAndOpen ();
 		} else {
-			gPlayManager.LogIn ();
-			// Keeps asking to log in every 0.1s until logged in, then opens the board.
-			Invoke ("OpenLeaderboard", 0.1f);
+			// Asks once to log in, and opens the board once that succeeds.
+			gPlayManager.LogIn (SubmitAndOpen);
 		}
 	}
 
@@ -41,9 +40,7 @@ public class LeaderboardManager : MonoBehaviour {
 		if(gPlayManager.IsLoggedIn()){
 			gPlayManager.OnAddScoreToLeaderBoard (packer.GetTotalStars (), 0);
 		} else {
-			gPlayManager.LogIn ();
-
-			Invoke ("CheckLogIn", 0.1f);
+			gPlayManager.LogIn (SubmitIfLoggedIn);
 		}
 	}
 

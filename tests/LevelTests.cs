@@ -1,5 +1,6 @@
 using System.Linq;
 using GooglePlayGames;
+using GooglePlayGames.BasicApi;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -101,14 +102,29 @@ public class LevelTests : SceneTest
 		Assert.Equal(2, Program.levels.packer.GetTotalStars());
 		Do("wait 0.1");
 		Assert.True(platform.localUser.authenticated);
-		Assert.Empty(platform.scores);
-		Do("wait 0.1");
 		Assert.Equal(2, platform.scores["total stars"]);
 
 		Do("save Easy2 2");
 		Do("leaderboard");
 		Assert.Equal(3, platform.scores["total stars"]);
 		Assert.Equal(1, Logged("leaderboard total stars: 3"));
+	}
+
+	[Fact]
+	public void ADeclinedSignInIsAskedOnceAtStartAndOnceAPress()
+	{
+		Do("levels");
+		PlayGamesPlatform platform = (PlayGamesPlatform)Social.Active;
+		((LocalUser)platform.localUser).declines = true;
+		Do("wait 1");
+		Assert.Equal(1, Logged("Login failed"));
+		Do("leaderboard");
+		Do("wait 1");
+		Assert.Equal(2, Logged("Login failed"));
+
+		((LocalUser)platform.localUser).declines = false;
+		Do("leaderboard");
+		Assert.Equal(1, Logged("leaderboard total stars: 0"));
 	}
 
 	[Fact]

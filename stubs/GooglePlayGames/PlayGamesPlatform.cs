@@ -1,5 +1,6 @@
 // Stand-in for the Google Play Games plug-in (a sign-in and leaderboard service that can't be had
-// here): only what GPlayManager calls. Its user signs in when asked, and scores are kept in memory.
+// here): only what GPlayManager calls. Its user signs in when asked, unless a test has it decline,
+// and scores are kept in memory.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -49,11 +50,13 @@ namespace GooglePlayGames.BasicApi
 	public class LocalUser : ILocalUser
 	{
 		public bool authenticated { get; internal set; }
+		/// <summary>Set by a test: the player declines each sign-in prompt.</summary>
+		public bool declines;
 
 		public void Authenticate(Action<bool> callback)
 		{
-			authenticated = true;
-			callback(true);
+			authenticated = !declines;
+			callback(authenticated);
 		}
 	}
 }
