@@ -32,12 +32,12 @@ public class FighterAttackPart : MonoBehaviour {
 
 	void OnTriggerEnter2D(Collider2D collision) {
 		if(activated) {
-			FighterMainController play = collision.gameObject.GetComponentInParent<FighterMainController>();
+			FighterMainController victim = collision.gameObject.GetComponentInParent<FighterMainController>();
 		
-			if(play) {
+			if(victim) {
 				// Knockback scales with the offset from self to the victim, so a farther victim is
 				// pushed harder, not just in the same direction.
-				float damageReport = play.TakeDamage(attackPower * 1f, attackPain, attackForce * (play.transform.position-self.transform.position), uniqueID);
+				float damageReport = victim.TakeDamage(attackPower, attackPain, attackForce * (victim.transform.position-self.transform.position), uniqueID);
 
 				// A negative report means the victim ignored the hit (dead or same attack ID), so
 				// no shockwave or power is given.
