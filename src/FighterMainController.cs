@@ -155,19 +155,19 @@ public class FighterMainController : MonoBehaviour {
 	}
 
 	void ScanTarget() {
-		float batasMinDistance = 1000f;
+		float minDistance = 1000f;
 
 		// Rays start one unit to each side so they do not hit this fighter's own collider.
 		RaycastHit2D hit = Physics2D.Raycast (this.transform.position + Vector3.right, Vector2.right, stats.detectionRange, targets);
 		if (hit.collider != null) {
 			if (hit.collider.GetComponent<FighterMainController> ()) {
 				if (!hit.collider.GetComponent<FighterMainController> ().isDead) {
-					batasMinDistance = Vector2.Distance (hit.collider.transform.position, this.transform.position);
+					minDistance = Vector2.Distance (hit.collider.transform.position, this.transform.position);
 					target = hit.collider.gameObject;
 				}
 			} else if (hit.collider.GetComponentInParent<FighterMainController> ()) {
 				if (!hit.collider.GetComponentInParent<FighterMainController> ().isDead) {
-					batasMinDistance = Vector2.Distance (hit.collider.transform.position, this.transform.position);
+					minDistance = Vector2.Distance (hit.collider.transform.position, this.transform.position);
 					target = hit.collider.GetComponentInParent<FighterMainController> ().gameObject;
 				}
 			}
@@ -177,19 +177,19 @@ public class FighterMainController : MonoBehaviour {
 		if (hit.collider != null) {
 			if (hit.collider.GetComponent<FighterMainController> ()) {
 				if (!hit.collider.GetComponent<FighterMainController> ().isDead) {
-					float jarak = Vector2.Distance(hit.collider.transform.position, this.transform.position);
+					float distance = Vector2.Distance(hit.collider.transform.position, this.transform.position);
 
 					// The left hit wins only if closer than the right one; with no right hit the
 					// 1000 default lets any left hit win.
-					if (batasMinDistance > jarak) {
+					if (minDistance > distance) {
 						target = hit.collider.gameObject;
 					}
 				}
 			} else if (hit.collider.GetComponentInParent<FighterMainController> ()) {
 				if (!hit.collider.GetComponentInParent<FighterMainController> ().isDead) {
-					float jarak = Vector2.Distance(hit.collider.transform.position, this.transform.position);
+					float distance = Vector2.Distance(hit.collider.transform.position, this.transform.position);
 
-					if (batasMinDistance > jarak) {
+					if (minDistance > distance) {
 						target = hit.collider.GetComponentInParent<FighterMainController> ().gameObject;
 					}
 				}
