@@ -14,7 +14,7 @@ public class LevelForwarder : MonoBehaviour
     /// </summary>
     public void NextLevel(bool unlockNextLevel, bool gotoNextLevel)
     {
-        bool willBracket = false;
+        bool foundSelected = false;
         bool done = false;
         int levelIndex = 0;
         for(int a = 0; a < packer.packs.Count; a++)
@@ -24,23 +24,23 @@ public class LevelForwarder : MonoBehaviour
                 levelIndex += 1;
                 if (done == false)
                 {
-                    string selectedLevel = packer.packs[a].difficultyName + c;
-                    if (willBracket == true)
+                    string levelCode = packer.packs[a].difficultyName + c;
+                    if (foundSelected == true)
                     {
                         if (unlockNextLevel == true)
                         {
                             // Moves a locked level (0) to unlocked (1) but never lowers a
                             // completed one (2).
-                            if (PlayerPrefs.GetInt(selectedLevel) < 1)
+                            if (PlayerPrefs.GetInt(levelCode) < 1)
                             {
-                                PlayerPrefs.SetInt(selectedLevel, 1);
+                                PlayerPrefs.SetInt(levelCode, 1);
                             }
                         }
 
                         if (gotoNextLevel == true)
                         {
                             LevelSelector.selectedLevel = packer.packs[a].levels[c];
-                            LevelSelector.selectedLevelCode = selectedLevel;
+                            LevelSelector.selectedLevelCode = levelCode;
                             // Levels are numbered from 1 across packs, as in MasterLevelDisplay:
                             // packs of 4 and 3 entries give levels 1–3, then 4–5.
                             LevelSelector.currentLevel = levelIndex;
@@ -49,9 +49,9 @@ public class LevelForwarder : MonoBehaviour
 
                         done = true;
                     }
-                    else if (selectedLevel == LevelSelector.selectedLevelCode)
+                    else if (levelCode == LevelSelector.selectedLevelCode)
                     {
-                        willBracket = true;
+                        foundSelected = true;
                     }
                 }
             }

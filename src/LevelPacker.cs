@@ -27,8 +27,8 @@ public class LevelPacker : MonoBehaviour
         {
             for (int c = 1; c < packs[a].levels.Count; c++)
             {
-                string selectedLevel = packs[a].difficultyName + c;
-                if (PlayerPrefs.GetInt(selectedLevel) == 2)
+                string levelCode = packs[a].difficultyName + c;
+                if (PlayerPrefs.GetInt(levelCode) == 2)
                 {
                     starCount += 1;
                 }
